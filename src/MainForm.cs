@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace FecUpdater
+{
+    public partial class MainForm : Form
+    {
+        private static List<string> mList;
+        private string portName;
+        private string FormName;
+
+        public MainForm()
+        {
+            InitializeComponent();
+            mList = new List<string>();
+            mList.Clear();
+            FormName = "FesUpdater V3.5 (2019.10.11 - Jó idők)";
+        }
+
+        private void UpdateButton_Click(object sender, EventArgs e)
+        {
+            // Mul is 10,000,000 ticks, one second at 100 ns per tick, so 5 * Mul below is a
+            // 5-second wait limit.
+            const long Mul = (1000 * 1000) * 10;
+
+            PBar.Value = 0;
+            var Dir = Directory.GetCurrentDirectory();
+            Process p = new Process();
+            PBar.Value = 10;
+
+            // Every return path below turns the button back on and zeroes the bar.
+            UpdateButton.Enabled = false;
+
+            try
+            {
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                p.StartInfo.FileName = ".\\a.exe";
+                p.StartInfo.Arguments = "-d \"" + portName + "\" -m c.hex";
+                p.StartInfo.UseShellExecute = false;
+                p.StartInfo.RedirectStandardOutput = true;
+                p.StartInfo.CreateNoWindow = true;
+                p.Start();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Kritikus hiba az Updater indításánál!", "Hiba", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+                return;
+            }
+
+            var Output = p.StandardOutput;
+            // Reading all output first drains the redirected pipe until the programmer closes it,
+            // so a full pipe cannot stall the child before it exits.
+            var StrO = Output.ReadToEnd();
+            long n1 = DateTime.Now.Ticks;
+            long n2;
+            // ExitCode is read next and needs an exited process, so poll for up to 5 seconds after
+            // the output ends.
+            do
+            {
+                n2 = DateTime.Now.Ticks;
+            } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+            // Output normally ends with '\n', so the reversed split starts with an empty string:
+            // "ok\nerr\n" gives ["", "err"], and OData[1] is the last text line.
+            var OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+
+            if (p.ExitCode != 0)
+            {
+                MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+                return;
+            }
+
+            //flash
+            PBar.Value = 33;
+            try
+            {
+                // The same Process object is started again with new arguments, so its standard
+                // output is fetched and read again for this run.
+                p.StartInfo.Arguments = "-d \"" + portName + "\" -p u.hex";
+                p.Start();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Kritikus hiba az Updater indításánál!", "Hiba", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+                return;
+            }
+
+            Output = p.StandardOutput;
+            StrO = Output.ReadToEnd();
+
+            n1 = DateTime.Now.Ticks;
+            do
+            {
+                n2 = DateTime.Now.Ticks;
+            } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+
+            OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+
+            if (p.ExitCode != 0)
+            {
+                MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+                return;
+            }
+
+            PBar.Value = 75;
+            try
+            {
+                p.StartInfo.Arguments = "-d \"" + portName + "\" -r";
+                p.Start();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Kritikus hiba az Updater indításánál!", "Hiba", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+                return;
+            }
+
+            Output = p.StandardOutput;
+            StrO = Output.ReadToEnd();
+            {
+                n1 = DateTime.Now.Ticks;
+                do
+                {
+                    n2 = DateTime.Now.Ticks;
+                } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+
+                OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+
+                if (p.ExitCode != 0)
+                {
+                    MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    UpdateButton.Enabled = true;
+                    PBar.Value = 0;
+                    return;
+                }
+
+                PBar.Value = 100;
+                MessageBox.Show("Sikeres program frissítés!", "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                UpdateButton.Enabled = true;
+                PBar.Value = 0;
+            }
+        }
+
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            // Filling the port list at startup uses the same path as the reload button.
+            Reload_Button_Click(sender, e);    
+        }
+
+        private void Reload_Button_Click(object sender, EventArgs e)
+        {
+            string[] ports = SerialPort.GetPortNames();
+
+            mList.Clear();
+            CB1.Items.Clear();
+
+            foreach (string port in ports)
+            {
+                mList.Add(port);
+                CB1.Items.Add(port);
+            }
+
+            if(ports.Length == 0)
+            {
+                UpdateButton.Enabled = false;
+                // With no ports the Update button stays off until a refresh finds one.
+                portName = "";
+                MessageBox.Show("Nincs megnyitható soros interfész!", "Hiba", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            else
+            {
+                UpdateButton.Enabled = true;
+                // Selecting the last port raises SelectedIndexChanged, which sets portName and the
+                // window title.
+                CB1.SelectedIndex = CB1.Items.Count - 1;
+            }
+
+        }
+
+        private void CB1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            UpdateButton.Enabled = true;
+            portName = CB1.SelectedItem.ToString();
+            this.Text = FormName + " - " + portName;
+        }
+    }
+}
