@@ -39,7 +39,7 @@ namespace FecUpdater
             try
             {
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                p.StartInfo.FileName = ".\\a.exe";
+                p.StartInfo.FileName = Path.Combine(Dir, "a.exe");
                 p.StartInfo.Arguments = "-d \"" + portName + "\" -m c.hex";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
