@@ -30,7 +30,7 @@ namespace FecUpdater
 
             PBar.Value = 0;
             var Dir = Directory.GetCurrentDirectory();
-            Process p = new Process();
+            using Process p = new Process();
             PBar.Value = 10;
 
             // Every return path below turns the button back on and zeroes the bar.
@@ -66,9 +66,9 @@ namespace FecUpdater
             {
                 n2 = DateTime.Now.Ticks;
             } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
-            // Output normally ends with '\n', so the reversed split starts with an empty string:
-            // "ok\nerr\n" gives ["", "err"], and OData[1] is the last text line.
-            var OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+            // The output is given exactly one closing '\n', so the reversed split starts with an empty
+            // string: "ok\nerr" gives ["", "err"], and OData[1] is the last text line, or "" with no output.
+            var OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
@@ -104,7 +104,7 @@ namespace FecUpdater
                 n2 = DateTime.Now.Ticks;
             } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
 
-            OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+            OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
@@ -137,7 +137,7 @@ namespace FecUpdater
                     n2 = DateTime.Now.Ticks;
                 } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
 
-                OData = (StrO.Split('\n').Reverse().Take(2)).ToArray();
+                OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
                 if (p.ExitCode != 0)
                 {

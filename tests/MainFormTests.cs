@@ -12,6 +12,7 @@ namespace FecUpdater.Tests
     {
         const string FormName = "FesUpdater V3.5 (2019.10.11 - Jó idők)";
         const string GoodHex = ":0400000001020304F2\n:00000001FF\n";
+        static readonly string StandIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "a.exe");
 
         static T Get<T>(Form form, string name)
         {
@@ -94,13 +95,13 @@ namespace FecUpdater.Tests
             }
         }
 
-        // Update in a folder with the stand-in a.exe, c.hex and u.hex, on a port that exists.
-        static string[] Update(bool programmer, string uhex)
+        // Update in a folder with the given programmer as a.exe (none if null), c.hex and u.hex, on a port that exists.
+        static string[] Update(string programmer, string uhex)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
-            if (programmer)
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "a.exe"), Path.Combine(dir, "a.exe"));
+            if (programmer != null)
+                File.Copy(programmer, Path.Combine(dir, "a.exe"));
             File.WriteAllText(Path.Combine(dir, "c.hex"), GoodHex);
             File.WriteAllText(Path.Combine(dir, "u.hex"), uhex);
             string old = Directory.GetCurrentDirectory();
@@ -130,14 +131,15 @@ namespace FecUpdater.Tests
         [Fact]
         public void UpdateRunsTheProgrammerThreeTimes()
         {
-            Assert.Equal(new[] { "Üzenet", "Sikeres program frissítés!", "100" }, Update(true, GoodHex));
+            Assert.Equal(new[] { "Üzenet", "Sikeres program frissítés!", "100" }, Update(StandIn, GoodHex));
         }
 
         [Fact]
         public void UpdateStopsOnAFailingStepOrMissingProgrammer()
         {
-            Assert.Equal(new[] { "Üzenet", "u.hex: bad record at line 1, Exit code: 4", "33" }, Update(true, ":0400000001020304F3\n"));
-            Assert.Equal(new[] { "Hiba", "Kritikus hiba az Updater indításánál!", "10" }, Update(false, GoodHex));
+            Assert.Equal(new[] { "Üzenet", "u.hex: bad record at line 1, Exit code: 4", "33" }, Update(StandIn, ":0400000001020304F3\n"));
+            Assert.Equal(new[] { "Hiba", "Kritikus hiba az Updater indításánál!", "10" }, Update(null, GoodHex));
+            Assert.Equal(new[] { "Üzenet", ", Exit code: 1", "10" }, Update("/bin/false", GoodHex));
         }
     }
 }
