@@ -24,10 +24,6 @@ namespace FecUpdater
 
         private void UpdateButton_Click(object sender, EventArgs e)
         {
-            // Mul is 10,000,000 ticks, one second at 100 ns per tick, so 5 * Mul below is a
-            // 5-second wait limit.
-            const long Mul = (1000 * 1000) * 10;
-
             PBar.Value = 0;
             var Dir = Directory.GetCurrentDirectory();
             using Process p = new Process();
@@ -65,7 +61,7 @@ namespace FecUpdater
             do
             {
                 n2 = DateTime.Now.Ticks;
-            } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+            } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
             // The output is given exactly one closing '\n', so the reversed split starts with an empty
             // string: "ok\nerr" gives ["", "err"], and OData[1] is the last text line, or "" with no output.
             var OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
@@ -102,7 +98,7 @@ namespace FecUpdater
             do
             {
                 n2 = DateTime.Now.Ticks;
-            } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+            } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
             OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
@@ -135,7 +131,7 @@ namespace FecUpdater
                 do
                 {
                     n2 = DateTime.Now.Ticks;
-                } while (((n2 - n1) <= 5 * Mul) && (p.HasExited == false));
+                } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
                 OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
