@@ -50,10 +50,9 @@ namespace FecUpdater
                 return;
             }
 
-            var Output = p.StandardOutput;
             // Reading all output first drains the redirected pipe until the programmer closes it,
             // so a full pipe cannot stall the child before it exits.
-            var StrO = Output.ReadToEnd();
+            var Output = p.StandardOutput.ReadToEnd();
             long n1 = DateTime.Now.Ticks;
             long n2;
             // ExitCode is read next and needs an exited process, so poll for up to 5 seconds after
@@ -64,7 +63,7 @@ namespace FecUpdater
             } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
             // The output is given exactly one closing '\n', so the reversed split starts with an empty
             // string: "ok\nerr" gives ["", "err"], and OData[1] is the last text line, or "" with no output.
-            var OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+            var OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
@@ -91,8 +90,7 @@ namespace FecUpdater
                 return;
             }
 
-            Output = p.StandardOutput;
-            StrO = Output.ReadToEnd();
+            Output = p.StandardOutput.ReadToEnd();
 
             n1 = DateTime.Now.Ticks;
             do
@@ -100,7 +98,7 @@ namespace FecUpdater
                 n2 = DateTime.Now.Ticks;
             } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
-            OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+            OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
@@ -124,8 +122,7 @@ namespace FecUpdater
                 return;
             }
 
-            Output = p.StandardOutput;
-            StrO = Output.ReadToEnd();
+            Output = p.StandardOutput.ReadToEnd();
             {
                 n1 = DateTime.Now.Ticks;
                 do
@@ -133,7 +130,7 @@ namespace FecUpdater
                     n2 = DateTime.Now.Ticks;
                 } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
-                OData = ((StrO.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+                OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
                 if (p.ExitCode != 0)
                 {
