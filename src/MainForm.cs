@@ -53,21 +53,21 @@ namespace FecUpdater
             // Reading all output first drains the redirected pipe until the programmer closes it,
             // so a full pipe cannot stall the child before it exits.
             var Output = p.StandardOutput.ReadToEnd();
-            long n1 = DateTime.Now.Ticks;
-            long n2;
+            long StartTicks = DateTime.Now.Ticks;
+            long NowTicks;
             // ExitCode is read next and needs an exited process, so poll for up to 5 seconds after
             // the output ends.
             do
             {
-                n2 = DateTime.Now.Ticks;
-            } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
+                NowTicks = DateTime.Now.Ticks;
+            } while (((NowTicks - StartTicks) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
             // The output is given exactly one closing '\n', so the reversed split starts with an empty
-            // string: "ok\nerr" gives ["", "err"], and OData[1] is the last text line, or "" with no output.
-            var OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+            // string: "ok\nerr" gives ["", "err"], and LastLines[1] is the last text line, or "" with no output.
+            var LastLines = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
-                MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(LastLines[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 UpdateButton.Enabled = true;
                 PBar.Value = 0;
                 return;
@@ -92,17 +92,17 @@ namespace FecUpdater
 
             Output = p.StandardOutput.ReadToEnd();
 
-            n1 = DateTime.Now.Ticks;
+            StartTicks = DateTime.Now.Ticks;
             do
             {
-                n2 = DateTime.Now.Ticks;
-            } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
+                NowTicks = DateTime.Now.Ticks;
+            } while (((NowTicks - StartTicks) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
-            OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+            LastLines = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
             if (p.ExitCode != 0)
             {
-                MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(LastLines[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 UpdateButton.Enabled = true;
                 PBar.Value = 0;
                 return;
@@ -124,17 +124,17 @@ namespace FecUpdater
 
             Output = p.StandardOutput.ReadToEnd();
             {
-                n1 = DateTime.Now.Ticks;
+                StartTicks = DateTime.Now.Ticks;
                 do
                 {
-                    n2 = DateTime.Now.Ticks;
-                } while (((n2 - n1) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
+                    NowTicks = DateTime.Now.Ticks;
+                } while (((NowTicks - StartTicks) <= 5 * TimeSpan.TicksPerSecond) && (p.HasExited == false));
 
-                OData = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
+                LastLines = ((Output.TrimEnd('\n') + "\n").Split('\n').Reverse().Take(2)).ToArray();
 
                 if (p.ExitCode != 0)
                 {
-                    MessageBox.Show(OData[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(LastLines[1] + ", Exit code: " + p.ExitCode, "Üzenet", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     UpdateButton.Enabled = true;
                     PBar.Value = 0;
                     return;
