@@ -10,15 +10,14 @@ namespace FecUpdater
 {
     public partial class MainForm : Form
     {
-        private static List<string> mList;
+        private static List<string> portList;
         private string portName;
         private string FormName;
 
         public MainForm()
         {
             InitializeComponent();
-            mList = new List<string>();
-            mList.Clear();
+            portList = new List<string>();
             FormName = "FesUpdater V3.5 (2019.10.11 - Jó idők)";
         }
 
@@ -157,12 +156,12 @@ namespace FecUpdater
         {
             string[] ports = SerialPort.GetPortNames();
 
-            mList.Clear();
+            portList.Clear();
             CB1.Items.Clear();
 
             foreach (string port in ports)
             {
-                mList.Add(port);
+                portList.Add(port);
                 CB1.Items.Add(port);
             }
 
