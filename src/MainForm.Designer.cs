@@ -17,7 +17,7 @@ namespace FecUpdater
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.label1 = new System.Windows.Forms.Label();
-            this.CB1 = new System.Windows.Forms.ComboBox();
+            this.PortComboBox = new System.Windows.Forms.ComboBox();
             this.UpdateButton = new System.Windows.Forms.Button();
             this.PBar = new System.Windows.Forms.ProgressBar();
             this.Reload_Button = new System.Windows.Forms.Button();
@@ -33,14 +33,14 @@ namespace FecUpdater
             this.label1.TabIndex = 0;
             this.label1.Text = "Serial Port:";
             // 
-            // CB1
+            // PortComboBox
             // 
-            this.CB1.FormattingEnabled = true;
-            this.CB1.Location = new System.Drawing.Point(90, 21);
-            this.CB1.Name = "CB1";
-            this.CB1.Size = new System.Drawing.Size(140, 21);
-            this.CB1.TabIndex = 1;
-            this.CB1.SelectedIndexChanged += new System.EventHandler(this.CB1_SelectedIndexChanged);
+            this.PortComboBox.FormattingEnabled = true;
+            this.PortComboBox.Location = new System.Drawing.Point(90, 21);
+            this.PortComboBox.Name = "PortComboBox";
+            this.PortComboBox.Size = new System.Drawing.Size(140, 21);
+            this.PortComboBox.TabIndex = 1;
+            this.PortComboBox.SelectedIndexChanged += new System.EventHandler(this.PortComboBox_SelectedIndexChanged);
             // 
             // UpdateButton
             // 
@@ -79,7 +79,7 @@ namespace FecUpdater
             this.Controls.Add(this.Reload_Button);
             this.Controls.Add(this.PBar);
             this.Controls.Add(this.UpdateButton);
-            this.Controls.Add(this.CB1);
+            this.Controls.Add(this.PortComboBox);
             this.Controls.Add(this.label1);
             this.DoubleBuffered = true;
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
@@ -94,7 +94,7 @@ namespace FecUpdater
         }
 
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.ComboBox CB1;
+        private System.Windows.Forms.ComboBox PortComboBox;
         private System.Windows.Forms.Button UpdateButton;
         private System.Windows.Forms.ProgressBar PBar;
         private System.Windows.Forms.Button Reload_Button;

@@ -157,12 +157,12 @@ namespace FecUpdater
             string[] ports = SerialPort.GetPortNames();
 
             portList.Clear();
-            CB1.Items.Clear();
+            PortComboBox.Items.Clear();
 
             foreach (string port in ports)
             {
                 portList.Add(port);
-                CB1.Items.Add(port);
+                PortComboBox.Items.Add(port);
             }
 
             if(ports.Length == 0)
@@ -177,15 +177,15 @@ namespace FecUpdater
                 UpdateButton.Enabled = true;
                 // Selecting the last port raises SelectedIndexChanged, which sets portName and the
                 // window title.
-                CB1.SelectedIndex = CB1.Items.Count - 1;
+                PortComboBox.SelectedIndex = PortComboBox.Items.Count - 1;
             }
 
         }
 
-        private void CB1_SelectedIndexChanged(object sender, EventArgs e)
+        private void PortComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             UpdateButton.Enabled = true;
-            portName = CB1.SelectedItem.ToString();
+            portName = PortComboBox.SelectedItem.ToString();
             this.Text = FormName + " - " + portName;
         }
     }

@@ -54,7 +54,7 @@ namespace FecUpdater.Tests
             {
                 string[] ports = SerialPort.GetPortNames();
                 var update = Get<Button>(form, "UpdateButton");
-                Assert.Equal(ports, Get<ComboBox>(form, "CB1").Items.Cast<string>());
+                Assert.Equal(ports, Get<ComboBox>(form, "PortComboBox").Items.Cast<string>());
                 if (ports.Length == 0)
                 {
                     Assert.Equal(new[] { "Hiba", "Nincs megnyitható soros interfész!" }, box.Take(2));
@@ -63,7 +63,7 @@ namespace FecUpdater.Tests
                 else
                 {
                     Assert.Null(box);
-                    Assert.Equal(ports.Length - 1, Get<ComboBox>(form, "CB1").SelectedIndex);
+                    Assert.Equal(ports.Length - 1, Get<ComboBox>(form, "PortComboBox").SelectedIndex);
                     Assert.Equal(FormName + " - " + ports.Last(), form.Text);
                     Assert.True(update.Enabled);
                 }
@@ -77,7 +77,7 @@ namespace FecUpdater.Tests
             using (var form = Open(out box))
             {
                 CatchBox(form, Get<Button>(form, "Reload_Button").PerformClick);
-                Assert.Equal(SerialPort.GetPortNames(), Get<ComboBox>(form, "CB1").Items.Cast<string>());
+                Assert.Equal(SerialPort.GetPortNames(), Get<ComboBox>(form, "PortComboBox").Items.Cast<string>());
             }
         }
 
@@ -87,7 +87,7 @@ namespace FecUpdater.Tests
             string[] box;
             using (var form = Open(out box))
             {
-                var cb = Get<ComboBox>(form, "CB1");
+                var cb = Get<ComboBox>(form, "PortComboBox");
                 cb.Items.Add("/dev/chosen");
                 cb.SelectedIndex = cb.Items.Count - 1;
                 Assert.Equal(FormName + " - /dev/chosen", form.Text);
@@ -111,7 +111,7 @@ namespace FecUpdater.Tests
             {
                 using (var form = Open(out box))
                 {
-                    var cb = Get<ComboBox>(form, "CB1");
+                    var cb = Get<ComboBox>(form, "PortComboBox");
                     cb.Items.Add(Path.Combine(dir, "c.hex"));
                     cb.SelectedIndex = cb.Items.Count - 1;
                     var update = Get<Button>(form, "UpdateButton");
